@@ -445,6 +445,7 @@ public class Game_Drone : MonoBehaviour
     {
         _bKeyboardMode = false;
         _bIsControlType1 = false;
+        _lblControlMode.text = "3";
         ResetDron();
     }
 
