@@ -37,35 +37,38 @@ public static partial class Scene
 		Get<Control_Drone>()._goBullet = bullet;
 
 		// The placed objects are the bodies the control panels move.
-		input._goUIBaseBoard = ControlPart("_goUIBaseBoard", input, "Untagged");
+		input._goUIBaseBoard = Part("_goUIBaseBoard", input);
 		Get<Control_Board>()._trBaseBoard = input._goUIBaseBoard.transform;
-		input._goCar = ControlPart("_goCar", input, "Player", typeof(Rigidbody), typeof(BoxCollider));
+		input._goCar = Part("_goCar", input, typeof(Rigidbody), typeof(BoxCollider));
+		input._goCar.tag = "Player";
 		Get<Control_Car>()._rbCar = input._goCar.GetComponent<Rigidbody>();
-		input._goBall = ControlPart("_goBall", input, "Ball", typeof(Rigidbody), typeof(SphereCollider));
+		input._goBall = Part("_goBall", input, typeof(Rigidbody), typeof(SphereCollider));
+		input._goBall.tag = "Ball";
 		Get<Control_Ball>()._rbBall = input._goBall.GetComponent<Rigidbody>();
-		input._goDrone = ControlPart("_goDrone", input, "Player", typeof(Rigidbody), typeof(BoxCollider));
+		input._goDrone = Part("_goDrone", input, typeof(Rigidbody), typeof(BoxCollider));
+		input._goDrone.tag = "Player";
 		Control_Drone drone = Get<Control_Drone>();
 		drone._trDrone = input._goDrone.transform;
 		drone._rbDrone = input._goDrone.GetComponent<Rigidbody>();
-		drone._trUp = ControlPart("_trUp", drone._trDrone, "Untagged").transform;
+		drone._trUp = Part("_trUp", drone._trDrone).transform;
 		drone._trUp.localPosition = new Vector3(0, 1, 0);
-		drone._trLeft = ControlPart("_trLeft", drone._trDrone, "Untagged").transform;
+		drone._trLeft = Part("_trLeft", drone._trDrone).transform;
 		drone._trLeft.localPosition = new Vector3(-1, 0, 0);
-		drone._trForward = ControlPart("_trForward", drone._trDrone, "Untagged").transform;
+		drone._trForward = Part("_trForward", drone._trDrone).transform;
 		drone._trForward.localPosition = new Vector3(0, 0, 1);
-		drone._trBulletPos = ControlPart("_trBulletPos", drone._trDrone, "Untagged").transform;
+		drone._trBulletPos = Part("_trBulletPos", drone._trDrone).transform;
 		drone._trBulletPos.localPosition = new Vector3(0, 0, 1);
-		drone._trRecoil = ControlPart("_trRecoil", drone._trDrone, "Untagged").transform;
+		drone._trRecoil = Part("_trRecoil", drone._trDrone).transform;
 
-		input._goUITimer = ControlPart("_goUITimer", input, "Untagged");
-		input._lblTimer = ControlPart("_lblTimer", input._goUITimer.transform, "Untagged", typeof(UILabel)).GetComponent<UILabel>();
+		input._goUITimer = Part("_goUITimer", input);
+		input._lblTimer = Part("_lblTimer", input._goUITimer.transform, typeof(UILabel)).GetComponent<UILabel>();
 
 		// Ten pins in a triangle, 30 apart.
-		input._goGrpBowlingPin = ControlPart("_goGrpBowlingPin", input, "Untagged");
+		input._goGrpBowlingPin = Part("_goGrpBowlingPin", input);
 		for (int row = 0, i = 0; row < 4; row++)
 			for (int k = 0; k <= row; k++, i++)
 			{
-				input._trBowlingPin[i] = ControlPart($"_trBowlingPin[{i}]", input._goGrpBowlingPin.transform, "Untagged", typeof(Rigidbody), typeof(BoxCollider)).transform;
+				input._trBowlingPin[i] = Part($"_trBowlingPin[{i}]", input._goGrpBowlingPin.transform, typeof(Rigidbody), typeof(BoxCollider)).transform;
 				input._trBowlingPin[i].localPosition = new Vector3((k - row * 0.5f) * 30, 0, row * 30);
 			}
 	}
@@ -84,16 +87,5 @@ public static partial class Scene
 		foreach (GameObject go in new[] { input._goUIBaseBoard, input._goBtnBaseBoardSetting, input._goDrone, input._goBtnDroneSetting,
 			input._goCar, input._goBtnCarSetting, input._goBall, input._goBtnBallSetting, input._goGrpBowlingPin, input._goUITimer })
 			go.SetActive(false);
-	}
-
-	/// <summary>A tagged object under parent with these components.</summary>
-	static GameObject ControlPart(string name, Component parent, string tag, params Type[] components)
-	{
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		go.transform.parent = parent.transform;
-		foreach (Type t in components)
-			go.AddComponent(t);
-		return go;
 	}
 }

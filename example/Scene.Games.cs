@@ -77,8 +77,6 @@ public static partial class Scene
 		drone._trDrone.gameObject.AddComponent<BoxCollider>();
 		drone._trWallCase.localPosition = new Vector3(0, 0, 6000);
 
-		// The 3D games sit under NGUI's UIRoot (scale 2 / 1080), so Translate's world steps are large
-		// in their local units.
-		fighter.transform.localScale = drone.transform.localScale = Vector3.one * (2f / 1080);
+		fighter.transform.localScale = drone.transform.localScale = Vector3.one * UIRootScale;
 	}
 }

@@ -2,12 +2,6 @@ using UnityEngine;
 
 public static partial class Scene
 {
-	/// <summary>
-	/// NGUI's UIRoot scale (2 / manual height 1080). The devices' worlds sit under it, so the world
-	/// distances that Translate moves are large steps in their local units.
-	/// </summary>
-	const float UIRootScale = 2f / 1080;
-
 	static partial void Build_Iot()
 	{
 		IOT_Gun gun = Get<IOT_Gun>();
@@ -20,11 +14,11 @@ public static partial class Scene
 
 		// The car and the ball are one object each, read through a GameObject and a Transform field.
 		IOT_Drive drive = Get<IOT_Drive>();
-		GameObject car = IotPart("Car", drive, typeof(BoxCollider));
+		GameObject car = Part("Car", drive, typeof(BoxCollider));
 		car.AddComponent<MiniGame_CarCol>()._IOT_Drive = drive;
 		drive._goCar = car;
 		drive._trCar = car.transform;
-		drive._goCarBall = IotPart("CarBall", drive, typeof(SphereCollider));
+		drive._goCarBall = Part("CarBall", drive, typeof(SphereCollider));
 		drive._goCarBall.tag = "MiniGameBall";
 		drive._trCarBall = drive._goCarBall.transform;
 
@@ -68,14 +62,6 @@ public static partial class Scene
 
 		foreach (Component mode in new Component[] { gun, drive, Get<IOT_Hammer>(), shoot })
 			mode.transform.localScale = Vector3.one * UIRootScale;
-	}
-
-	static GameObject IotPart(string name, Component parent, System.Type collider)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.AddComponent(collider);
-		return go;
 	}
 
 	/// <summary>Puts a brick's sprites under their image set, so a hidden set hides them.</summary>

@@ -22,7 +22,7 @@ public static partial class Scene
 			ball._Simulation_Maze = maze;
 			ball._colBall = go.AddComponent<SphereCollider>();
 		}
-		SimulationMazeCube mazeCube = Child<SimulationMazeCube>("MazeCube", maze);
+		SimulationMazeCube mazeCube = Part("MazeCube", maze, typeof(BoxCollider), typeof(SimulationMazeCube)).GetComponent<SimulationMazeCube>();
 		mazeCube._Simulation_Maze = maze;
 		mazeCube._goEffect = Prefab("MazeEffect", typeof(Each_WallCrash));
 
@@ -33,7 +33,7 @@ public static partial class Scene
 			cliff._goDust[i].transform.localPosition = new Vector3(100 * i, 0, 200);
 			cliff._goDust[i].AddComponent<BoxCollider>();
 		}
-		Child<SimulationCliffCube>("CliffCube", cliff)._Simulation_Cliff = cliff;
+		Part("CliffCube", cliff, typeof(BoxCollider), typeof(SimulationCliffCube)).GetComponent<SimulationCliffCube>()._Simulation_Cliff = cliff;
 
 		// The track, 100 apart: A(0,100) with arms S, N, E; B(0,200) S, E; C(100,200) W, S;
 		// D(100,100) N, W. Each field is the shape met while heading that way: C3L/C3R straight on
@@ -49,15 +49,6 @@ public static partial class Scene
 		Point(line, 2, 100, 200, ECross.C2L, ECross.C2R, ECross.C4, ECross.C4);
 		Point(line, 3, 100, 100, ECross.C4, ECross.C2L, ECross.C2R, ECross.C4);
 		line._scrTracer.gameObject.AddComponent<SphereCollider>();
-	}
-
-	/// <summary>A robot cube with a trigger under the simulation's object.</summary>
-	static T Child<T>(string name, Component parent) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.AddComponent<BoxCollider>().isTrigger = true;
-		return go.AddComponent<T>();
 	}
 
 	static void Point(Simulation_Line line, int i, float x, float z, ECross north, ECross east, ECross south, ECross west)

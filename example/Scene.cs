@@ -30,6 +30,12 @@ public static partial class Scene
 		(typeof(Control_Ball), typeof(Control_Input)),
 	};
 
+	/// <summary>
+	/// NGUI's UIRoot scale (2 / manual height 1080). The 3D worlds sit under it, so the world
+	/// distances that Translate moves are large steps in their local units.
+	/// </summary>
+	const float UIRootScale = 2f / 1080;
+
 	static readonly Dictionary<Type, Component> _singles = new Dictionary<Type, Component>();
 	static readonly HashSet<(Type, string)> _empty = new HashSet<(Type, string)>();
 
@@ -101,6 +107,16 @@ public static partial class Scene
 			go.AddComponent(t);
 		foreach (Component c in go.components.ToArray())
 			Wire(c);
+		return go;
+	}
+
+	/// <summary>A scene object under parent with these components, for what the rule cannot place.</summary>
+	public static GameObject Part(string name, Component parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		foreach (Type t in components)
+			go.AddComponent(t);
 		return go;
 	}
 

@@ -13,28 +13,15 @@ public class GameTests
 	/// <summary>The board's end of a pseudo terminal; tells what the app sent, in words.</summary>
 	sealed class Board : IDisposable
 	{
-		[DllImport("libc")] static extern int posix_openpt(int flags);
-		[DllImport("libc")] static extern int grantpt(int fd);
-		[DllImport("libc")] static extern int unlockpt(int fd);
-		[DllImport("libc")] static extern IntPtr ptsname(int fd);
-		[DllImport("libc")] static extern IntPtr read(int fd, byte[] buf, IntPtr count);
-		[DllImport("libc")] static extern int close(int fd);
-
 		static readonly string[] Events = { "start", "hit", "get", "fail", "fire", "success" };
-		readonly int _master;
-		const string Link = "/tmp/games-test-board";
+		readonly Pty _pty = new Pty("/tmp/games-test-board");
 
 		/// <summary>Starts the app and connects it as a user does; what the connect sends is dropped.</summary>
 		public Board()
 		{
-			_master = posix_openpt(2 | 0x100 | 0x800); // O_RDWR | O_NOCTTY | O_NONBLOCK
-			grantpt(_master);
-			unlockpt(_master);
-			File.Delete(Link);
-			File.CreateSymbolicLink(Link, Marshal.PtrToStringAnsi(ptsname(_master)));
 			Scene.Start();
 			Player.Frames(10);
-			Player.Run("set Main._UIPortList.value " + Link);
+			Player.Run("set Main._UIPortList.value " + _pty._strLink);
 			Player.Run("click Main.Connect_Port");
 			Assert.True(Scene.Get<RobotConnector>()._opened);
 			Sent();
@@ -43,13 +30,9 @@ public class GameTests
 		/// <summary>Frames sent since the last call: events by name, LEDs as "on device.index".</summary>
 		public List<string> Sent()
 		{
-			Thread.Sleep(50);
-			List<byte> b = new List<byte>();
-			byte[] buf = new byte[4096];
-			for (int n; (n = (int)read(_master, buf, buf.Length)) > 0;)
-				b.AddRange(buf.Take(n));
+			byte[] b = _pty.Read();
 			List<string> sent = new List<string>();
-			for (int i = 0; i + 3 < b.Count; i++)
+			for (int i = 0; i + 3 < b.Length; i++)
 			{
 				if (b[i] != 0xAA || b[i + 1] != 0x55) continue;
 				if (b[i + 2] == 0x20) sent.Add(Events[b[i + 3]]);
@@ -60,11 +43,7 @@ public class GameTests
 
 		public List<string> SentEvents() => Sent().Where(s => !s.StartsWith("on")).ToList();
 
-		public void Dispose()
-		{
-			close(_master);
-			File.Delete(Link);
-		}
+		public void Dispose() => _pty.Dispose();
 	}
 
 	static RobotConnector Rc => Scene.Get<RobotConnector>();
