@@ -42,6 +42,15 @@ public class Simulation_Maze : MonoBehaviour
 		_lblPoint.text = "0";
 
 		foreach(GameObject go in _goBall)
+		{
+			// A ball still shrinking is settled now, so its pending hide cannot fire in the next run.
+			SimulationMazeBall ball = go.GetComponent<SimulationMazeBall>();
+			if(ball != null)
+			{
+				ball.CancelInvoke("HideBall");
+				ball.HideBall();
+			}
 			go.SetActive(true);
+		}
 	}
 }

@@ -32,6 +32,15 @@ public class SimulationTests
 		Assert.Equal("0", maze._lblPoint.text);
 		Assert.All(maze._goBall, b => Assert.True(b.activeSelf));
 		Assert.Equal(70f, maze._goBall[0].transform.localScale.x);
+
+		// A ball still shrinking at a reset is back for the next run too.
+		Player.Run("click Simulation_Maze.Start_Simulation");
+		Player.Run("touch Simulation_Maze._goBall[2] MazeCube");
+		Player.Run("click Simulation_Maze.GameReset");
+		Player.Frames(3);
+		Player.Run("click Simulation_Maze.Start_Simulation");
+		Player.Frames(20);
+		Assert.All(maze._goBall, b => Assert.True(b.activeSelf));
 	}
 
 	[Fact]
