@@ -933,7 +933,7 @@ public class Control_Drone : MonoBehaviour {
 		
 		// Set to the opposite first because ChangeControlType flips it; this leaves absolute mode
 		// on and the label updated.
-		_bIsAbsolute = true;
+		_bIsAbsolute = false;
 		ChangeControlType();
 	}
 	

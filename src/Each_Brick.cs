@@ -222,11 +222,11 @@ public class Each_Brick : MonoBehaviour
 			{
 				// Eases toward x -50, closing about 10 times the remaining gap per second, then
 				// snaps and sets state 3 so this branch stops.
-				this.transform.localPosition = new Vector3(this.transform.localPosition.x - (50.0f + this.transform.localPosition.x ) * Time.deltaTime * 10.0f, 0, 0 );
+				this.transform.localPosition = new Vector3(this.transform.localPosition.x - (50.0f + this.transform.localPosition.x ) * Time.deltaTime * 10.0f, this.transform.localPosition.y, 0 );
 			}
 			else
 			{
-				this.transform.localPosition = new Vector3(-50, 0, 0 );
+				this.transform.localPosition = new Vector3(-50, this.transform.localPosition.y, 0 );
 				_nComboSuccess = 3;
 			}
 		}

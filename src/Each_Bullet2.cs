@@ -30,7 +30,7 @@ public class Each_Bullet2 : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if( other.tag != "Player" )
+		if( other.tag != "Player" || !_IOT_Shoot._bPlay )
 			return;
 
 		// Play is stopped before the score and game-over calls, so other bullets stop moving and

@@ -346,10 +346,10 @@ public class Each_Control_Ball : MonoBehaviour {
 
 		// Maps the input linearly between the Up and Down slider fractions onto 0..20×power.
 		// Example: input 767, Up 0.25, Down 0.75, power 3 gives (0.75-0.25)/0.5×60 = 60. If both
-		// sliders are equal the divisor is zero.
+		// sliders are equal the output switches fully on above that point.
 		float LastFinalValue = LastValue / 1023.0f;
 		LastFinalValue -= _UISlUp.value;
-		_nFinalOutValue = (int)Mathf.Round( LastFinalValue / (_UISlDown.value - _UISlUp.value) * 20 * _nPower );
+		_nFinalOutValue = _UISlDown.value > _UISlUp.value ? (int)Mathf.Round( LastFinalValue / (_UISlDown.value - _UISlUp.value) * 20 * _nPower ) : ( LastFinalValue > 0 ? 20 * _nPower : 0 );
 
 		if( _nFinalOutValue < 0 ) {
 			_nFinalOutValue = 0;

@@ -342,7 +342,7 @@ public class Each_Control_Drone : MonoBehaviour
 		fValue -= _UISlUp.value;
 		
 		//출력값을 슬라이더에서 직접 받아옴.
-		_nFinalOutValue = (int)Mathf.Round( (fValue / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower);
+		_nFinalOutValue = _UISlDown.value > _UISlUp.value ? (int)Mathf.Round( (fValue / (_UISlDown.value - _UISlUp.value)) * 20 * _nPower) : (fValue > 0 ? 20 * _nPower : 0);
 		
 		//if문을 통해 범위 벗어나지 않게 countercheck
 		

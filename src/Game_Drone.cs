@@ -247,7 +247,7 @@ public class Game_Drone : MonoBehaviour
         _trMoveTarget.localPosition = new Vector3(_fCurLR, 0f, _fCurFB);
 
         // 이동
-        _trDrone.position = new Vector3(_trDrone.position.x + (_trMoveTarget.position.x - _trDrone.position.x) * Time.deltaTime * 10f, _trDrone.position.y, _trDrone.position.z + (_trMoveTarget.position.z - _trDrone.position.z) * Time.deltaTime * 10f);
+        _trDrone.position = new Vector3(_trMoveTarget.position.x, _trDrone.position.y, _trMoveTarget.position.z);
 
         // The clamps match the -2000..2000 and 1079..5079 limits that mode 3 uses.
         if (_trDrone.localPosition.x > 2000f)

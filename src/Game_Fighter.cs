@@ -139,19 +139,19 @@ public class Game_Fighter : MonoBehaviour
 		{
 			_nFighterAngle = -40;
 		}
-		else if(_RobotConnector._nMotion_accY > 114 && _RobotConnector._nMotion_accY < 122)
+		else if(_RobotConnector._nMotion_accY >= 114 && _RobotConnector._nMotion_accY < 122)
 		{
 			_nFighterAngle = -20;
 		}
-		else if(_RobotConnector._nMotion_accY > 122 && _RobotConnector._nMotion_accY < 132)
+		else if(_RobotConnector._nMotion_accY >= 122 && _RobotConnector._nMotion_accY < 132)
 		{
 			_nFighterAngle = 0;
 		}
-		else if(_RobotConnector._nMotion_accY > 132 && _RobotConnector._nMotion_accY < 140)
+		else if(_RobotConnector._nMotion_accY >= 132 && _RobotConnector._nMotion_accY < 140)
 		{
 			_nFighterAngle = 20;
 		}
-		else if(_RobotConnector._nMotion_accY > 140)
+		else if(_RobotConnector._nMotion_accY >= 140)
 		{
 			_nFighterAngle = 40;
 		}

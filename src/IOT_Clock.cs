@@ -117,12 +117,12 @@ public class IOT_Clock : MonoBehaviour {
             _Each_CLock_R._fTimeBar += Time.deltaTime;
 
             // Round n starts when the remaining time first drops to 65 - 5n or below (60 s gives
-            // round 1, 55 s round 2 … 5 s round 12); step 13 at 0 only judges the last round. The
+            // round 1, 55 s round 2 … 5 s round 12); at 0 the last round is only judged. The
             // chain is evaluated every frame, but Next_Step ignores any step it has already
             // reached.
             if (_fLimitTime <= 0)
             {
-                Next_Step(13);
+                JudgeGame();
             }
             else if (_fLimitTime <= 5)
             {

@@ -396,9 +396,10 @@ public class IOT_Gun : MonoBehaviour
         _lblBullet_Miss.text = _nMissPoint + " / " + _nFirePoint;
 
         // Success needs exactly 6 hits with no misses. The best time is checked at that moment,
-        // while the timer is still running.
-        if (_nHitPoint == 6 && _nMissPoint == 0)
+        // and the timer stops so later shots do not count the success again.
+        if (_bPlay && _nHitPoint == 6 && _nMissPoint == 0)
         {
+            _bPlay = false;
             Change_HighScore();
 
             _RobotConnector.Send_Evevt_Success();

@@ -410,6 +410,7 @@ public class IOT_Hammer : MonoBehaviour
 
     public void GameReset()
     {
+        _bIsGamePlay = false;
         _nLevel = 1;
         _fTime = 60;
         _nScore_A = 0;

@@ -902,6 +902,7 @@ public class Main : MonoBehaviour
 			// With no ports an empty entry is added, which Connect_Port treats as nothing to
 			// connect.
 			_UIPortList.items.Add(string.Empty);
+			_UIPortList.value = _UIPortList.items[0];
 		}
 		
 		

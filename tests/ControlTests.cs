@@ -48,6 +48,10 @@ public class ControlTests
 		Player.Run("click Control_Input.Toggle_Start");
 		Assert.Equal(input._scrBG_Cell[11].transform.position, input._goDrone.transform.position);
 		Assert.Equal(0, input._nCurGameState);
+
+		// The preset leaves the drone in absolute mode.
+		Player.Run("click Control_Drone.AutoSetting");
+		Assert.True(Scene.Get<Control_Drone>()._bIsAbsolute);
 		Assert.Empty(Player.Errors);
 	}
 
