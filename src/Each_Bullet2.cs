@@ -41,10 +41,10 @@ public class Each_Bullet2 : MonoBehaviour
 		
 		_IOT_Shoot.GameOver();
 
-		GameObject tAttack1 = Instantiate(_IOT_Shoot._goEF) as GameObject;
-		tAttack1.transform.parent = transform.parent;
-		tAttack1.transform.localPosition = transform.localPosition;
-		tAttack1.transform.localScale = Vector3.one;
+		GameObject goEF = Instantiate(_IOT_Shoot._goEF) as GameObject;
+		goEF.transform.parent = transform.parent;
+		goEF.transform.localPosition = transform.localPosition;
+		goEF.transform.localScale = Vector3.one;
 		
 		DestroyBullet();
 	}

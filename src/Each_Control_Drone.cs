@@ -95,7 +95,7 @@ public class Each_Control_Drone : MonoBehaviour
 			Toggle_InputValue();
 		}
 		_UISlUp.value = 0;
-		_UISlMiddle.value = (float)0.5f;
+		_UISlMiddle.value = 0.5f;
 		_UISlDown.value = 1;
 
 		// Change_Power advances one step, so setting 2 here leaves the power at 3.

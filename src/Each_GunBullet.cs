@@ -33,11 +33,11 @@ public class Each_GunBullet : MonoBehaviour
 		if(other.tag == "TargetBoard")
 		{
 			//머신건총은 피해 이펙트를 Instantiate해줍니다.
-			GameObject goBullet = (GameObject)Instantiate(_goTarget_Gun_EF);
+			GameObject goEF = (GameObject)Instantiate(_goTarget_Gun_EF);
 			// The effect is placed in the bullet's parent space, at the bullet's local position.
-			goBullet.transform.parent  = transform.parent;
-			goBullet.transform.localPosition = transform.localPosition;
-			goBullet.transform.localScale = Vector3.one;
+			goEF.transform.parent  = transform.parent;
+			goEF.transform.localPosition = transform.localPosition;
+			goEF.transform.localScale = Vector3.one;
 
 			//데이터 전송
 			_IOT_Gun.Hit();

@@ -253,23 +253,23 @@ public class Game_Pong : MonoBehaviour
         _goStartEffect.SetActive(true);
 
         // The second ball is activated only when tmpRand10 is 0, a 1 in 10 chance. That ball
-        // launches 180 degrees from the first, and its third value is drawn from 50..100 instead
+        // launches 180 degrees from the first, and its speed is drawn from 50..100 instead
         // of 100..300.
-        float tmpRandX = UnityEngine.Random.Range(1.0f, 4.0f);
-        float tmpRandY = UnityEngine.Random.Range(30.0f, 150.0f);
+        float tmpRandWait = UnityEngine.Random.Range(1.0f, 4.0f);
+        float tmpRandAngle = UnityEngine.Random.Range(30.0f, 150.0f);
         int tmpLeftRight = UnityEngine.Random.Range(0, 2);
         float tmpP = 1;
-        float tmpRandY2 = UnityEngine.Random.Range(100f, 300f);
+        float tmpRandSpeed = UnityEngine.Random.Range(100f, 300f);
         int tmpRand10 = UnityEngine.Random.Range(0, 10);
 
-        // tmpP mirrors the Y value to a random side, with each side equally likely.
+        // tmpP mirrors the angle to a random side, with each side equally likely.
         if (tmpLeftRight == 0) tmpP = -1.0f;
-        if (tmpRand10 == 0) tmpRandY2 = UnityEngine.Random.Range(50f, 100f);
+        if (tmpRand10 == 0) tmpRandSpeed = UnityEngine.Random.Range(50f, 100f);
 
-        _scrBall1.SetBall(true, tmpRandX, tmpRandY * tmpP, tmpRandY2);
-        if (tmpRand10 == 0) _scrBall2.SetBall(true, tmpRandX, (tmpRandY + 180f) * tmpP, tmpRandY2);
+        _scrBall1.SetBall(true, tmpRandWait, tmpRandAngle * tmpP, tmpRandSpeed);
+        if (tmpRand10 == 0) _scrBall2.SetBall(true, tmpRandWait, (tmpRandAngle + 180f) * tmpP, tmpRandSpeed);
         else
-            _scrBall2.SetBall(false, tmpRandX, tmpRandY * tmpP, tmpRandY2);
+            _scrBall2.SetBall(false, tmpRandWait, tmpRandAngle * tmpP, tmpRandSpeed);
         ResetBounce();
 
     }

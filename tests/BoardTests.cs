@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 connect (RobotConnector over a pseudo terminal playing the board) and J3 monitor (UI_IOT).</summary>
+/// <summary>Connect (RobotConnector over a pseudo terminal playing the board) and monitor (UI_IOT).</summary>
 public class BoardTests
 {
 	/// <summary>A board-to-app sensor frame: LY, button bits, roll, accY, mic; the rest at rest.</summary>

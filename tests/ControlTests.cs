@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J13 control editor and J14 save/load through the file dialog.</summary>
+/// <summary>Control editor and save/load through the file dialog.</summary>
 public class ControlTests
 {
 	static Control_Input Open()

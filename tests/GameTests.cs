@@ -7,7 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4-J9, the six games, each played from the start with a board on a pseudo terminal.</summary>
+/// <summary>The six games, each played from the start with a board on a pseudo terminal.</summary>
 public class GameTests
 {
 	/// <summary>The board's end of a pseudo terminal; tells what the app sent, in words.</summary>

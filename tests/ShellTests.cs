@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J2: the shell around the modes: menus, mode switch, window, links, quit.</summary>
+/// <summary>The shell around the modes: menus, mode switch, window, links, quit.</summary>
 public class ShellTests
 {
 	[Fact]
