@@ -171,17 +171,17 @@ public class Game_Pong : MonoBehaviour
         if (_nBounce == 0) return;
 
         // The spawned effect carries the current rally count to a side. _fLR is -1 when p_LR is
-        // true and 1 otherwise, and Pong_GetPoint presumably credits the points back through
+        // true and 1 otherwise, and Pong_GetPoint credits the points back through
         // _game_Pong.
         GameObject _tmpEF = (GameObject)Instantiate(_goBounceEF);
         _tmpEF.transform.parent = _trEFParent;
         _tmpEF.transform.localPosition = _lblBounce.transform.localPosition;
         _tmpEF.transform.localScale = Vector3.one;
 
-        Pong_GetPoint _tmpEFCodeL = _tmpEF.GetComponent<Pong_GetPoint>();
+        Pong_GetPoint _tmpEFCode = _tmpEF.GetComponent<Pong_GetPoint>();
         // If the prefab has no Pong_GetPoint, the spawned object is removed and no score event is
         // sent.
-        if (_tmpEFCodeL == null)
+        if (_tmpEFCode == null)
         {
             Destroy(_tmpEF);
             return;
@@ -190,17 +190,17 @@ public class Game_Pong : MonoBehaviour
         {
             if (p_LR)
             {
-                _tmpEFCodeL._game_Pong = this;
-                _tmpEFCodeL._fLR = -1;
-                _tmpEFCodeL._lblPoint.text = _nBounce.ToString();
-                _tmpEFCodeL._nPoint = _nBounce;
+                _tmpEFCode._game_Pong = this;
+                _tmpEFCode._fLR = -1;
+                _tmpEFCode._lblPoint.text = _nBounce.ToString();
+                _tmpEFCode._nPoint = _nBounce;
             }
             else
             {
-                _tmpEFCodeL._game_Pong = this;
-                _tmpEFCodeL._fLR = 1;
-                _tmpEFCodeL._lblPoint.text = _nBounce.ToString();
-                _tmpEFCodeL._nPoint = _nBounce;
+                _tmpEFCode._game_Pong = this;
+                _tmpEFCode._fLR = 1;
+                _tmpEFCode._lblPoint.text = _nBounce.ToString();
+                _tmpEFCode._nPoint = _nBounce;
             }
         }
 

@@ -224,25 +224,25 @@ public class Game_Shuriken : MonoBehaviour
 		_sprUI_Shuriken.enabled = true;
 		
 		GameObject goShuriken = Instantiate(_goShuriken) as GameObject;
-		Auto_Shuriken SetShuriken = goShuriken.GetComponent<Auto_Shuriken>();
+		Auto_Shuriken AutoShuriken = goShuriken.GetComponent<Auto_Shuriken>();
 		
-		if(SetShuriken != null)
-			SetShuriken.SetShuriken(0.5f / _fSpeed);
+		if(AutoShuriken != null)
+			AutoShuriken.SetShuriken(0.5f / _fSpeed);
 		
 		goShuriken.transform.parent = _goShurikenCase.transform;
 		goShuriken.transform.localPosition = Vector3.zero;
 		goShuriken.transform.localScale = Vector3.one;
 		
-		float fRndZ = Random.Range(-5f, 5f);
-		float fRndY = Random.Range(-20f, 20f);
+		float fRndY = Random.Range(-5f, 5f);
+		float fRndZ = Random.Range(-20f, 20f);
 		
-		float fRotZ = -_RobotConnector._nMotion_accX + 127 + 10;
-		float fRotY = -_RobotConnector._nMotion_accY + 127;
+		float fRotX = -_RobotConnector._nMotion_accX + 127 + 10;
+		float fRotZ = -_RobotConnector._nMotion_accY + 127;
 		
 		if(_RobotConnector._main._UI_IOT._bIsJoystickUse == true)
-			goShuriken.transform.localEulerAngles = new Vector3(fRotZ, fRndZ, fRndY + fRotY);
+			goShuriken.transform.localEulerAngles = new Vector3(fRotX, fRndY, fRndZ + fRotZ);
 		else
-			goShuriken.transform.localEulerAngles = new Vector3(fRotZ + 30, fRndZ, fRndY - (fRotY * 0.2f));
+			goShuriken.transform.localEulerAngles = new Vector3(fRotX + 30, fRndY, fRndZ - (fRotZ * 0.2f));
 		
 		_RobotConnector.Send_Evevt_Fire();
 	}
